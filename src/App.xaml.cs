@@ -1,0 +1,6 @@
+namespace SL_Anim_Toggle_Tool
+{
+    public partial class App : System.Windows.Application
+    {
+    }
+}
