@@ -1,6 +1,5 @@
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using SL_Anim_Toggle_Tool.Entity;
 using SL_Anim_Toggle_Tool.Services;
 using SL_Anim_Toggle_Tool.Model.SLAL;
 
