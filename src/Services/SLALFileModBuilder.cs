@@ -91,11 +91,9 @@ namespace SL_Anim_Toggle_Tool.Services
             {
                 if (rawAnimationData.Tags.Contains(aggroTag) && !userAnimationData.MarkedSLAggresive)
                 {
-                    // The plain tag is removed before the comma form, so "a,Aggressive" leaves
-                    // "a," behind. "Aggressive" is also a substring of "AggressiveDefault", so
-                    // removing it first changes that tag too.
-                    rawAnimationData.Tags = rawAnimationData.Tags.Replace(aggroTag, "");
-                    rawAnimationData.Tags = rawAnimationData.Tags.Replace("," + aggroTag, "");
+                    // Only list entries equal to the tag are removed, so "AggressiveDefault" is
+                    // not touched by the "Aggressive" pass and no empty entry is left behind.
+                    rawAnimationData.Tags = string.Join(",", rawAnimationData.Tags.Split(',').Where(tag => tag != aggroTag));
                 }
                 else if (!rawAnimationData.Tags.Contains("," + aggroTag) && userAnimationData.MarkedSLAggresive)
                 {

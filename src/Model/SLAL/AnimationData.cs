@@ -23,8 +23,8 @@ namespace SL_Anim_Toggle_Tool.Model.SLAL
         public string Sound { get; set; }
 
         /// <summary>
-        /// Holds one comma-separated string, and the tag code edits it with plain substring
-        /// replacement.
+        /// Holds one comma-separated string; the tag code removes whole entries and appends new
+        /// ones after a comma.
         /// </summary>
         [JsonPropertyName("tags")]
         public string Tags { get; set; }
