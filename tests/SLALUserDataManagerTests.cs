@@ -51,6 +51,18 @@ namespace SL_Anim_Toggle_Tool.Tests
         }
 
         [Fact]
+        public void SaveFollowsChangedModsFolder()
+        {
+            SLALUserDataManager.InitializeUserData();
+            string otherModsFolder = TestFolders.NewFolder();
+            TestFolders.UseModsFolder(otherModsFolder);
+
+            SLALUserDataManager.SaveSlalToggledUserData();
+
+            Assert.True(File.Exists(Path.Combine(otherModsFolder, "SLAL JSON Override", "SLALToggles.json")));
+        }
+
+        [Fact]
         public void SavedBlankTagsAreRefilledAndSetsWithoutSourceAreDropped()
         {
             UseSourceSets(("SetA", SetAJson), ("SetB", SetBJson));

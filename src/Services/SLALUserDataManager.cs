@@ -10,10 +10,12 @@ namespace SL_Anim_Toggle_Tool.Services
 
         #region Properties
         /// <summary>
-        /// Fixed when the class first initializes, so a later change to the mod directory does not
-        /// move this path.
+        /// Computed on each use, so it follows a change to the mod directory.
         /// </summary>
-        private static readonly string SLALToggleSaveDataPath = Path.Combine(UserConfigManager.FullModPath, "SLALToggles.json");
+        private static string SLALToggleSaveDataPath
+        {
+            get => Path.Combine(UserConfigManager.FullModPath, "SLALToggles.json");
+        }
         public static SLALUserData SLALUserDataInstance;
         #endregion
 
