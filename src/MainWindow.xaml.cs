@@ -132,10 +132,9 @@ namespace SL_Anim_Toggle_Tool
                 {
                     foreach (var act in sectionKv.Value.AnimationData)
                     {
-                        // Empty search means every animation is enabled; the list repaint uses
-                        // IsNullOrWhiteSpace instead, so a whitespace-only search changes only
-                        // names containing that whitespace while the list shows everything.
-                        if ((string.IsNullOrEmpty(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase)))
+                        // A blank search means every animation is enabled, the same filter as the
+                        // list repaint in PaintAnimationList.
+                        if ((string.IsNullOrWhiteSpace(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase)))
                             act.Value.Toggled = true;
                     }
                 }
@@ -160,7 +159,7 @@ namespace SL_Anim_Toggle_Tool
                     {
                         // Same filter as Enable All; keep both in step with the display filter in
                         // PaintAnimationList.
-                        if ((string.IsNullOrEmpty(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase)))
+                        if ((string.IsNullOrWhiteSpace(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase)))
                             act.Value.Toggled = false;
                     }
                 }
@@ -226,11 +225,9 @@ namespace SL_Anim_Toggle_Tool
                 ItemsSource = Enum.GetValues(typeof(TagEditingModeE)),
                 ToolTip = "Aggressive: Only tick whether an animation is aggressive or not (mainly useful for nonconsent animations/ defeat mods)\nFull: Edit the exact tags. Make sure each tag is separated by a comma"
             };
-            // Index 0 is the first TagEditingModeE value; the field _tagEditingModeE starts at its
-            // default, so both agree only while that value is the enum's zero member.
-            categorySelector.SelectedIndex = 0;
-            // Each FullPaint builds a new ComboBox at index 0 without raising this handler, so the
-            // previous mode stays in _tagEditingModeE while the box shows the first entry.
+            // Shows the current mode, so the box agrees with the list after a repaint.
+            categorySelector.SelectedItem = _tagEditingModeE;
+            // Attached after the selection is set, so building the box does not repaint the list.
             categorySelector.SelectionChanged += (sender, e) =>
             {
                 _tagEditingModeE = (TagEditingModeE)categorySelector.SelectedItem;
