@@ -29,10 +29,10 @@ namespace SL_Anim_Toggle_Tool.Services
             {
                 try
                 {
-                    string jsonString = File.ReadAllText(modPath);
                     // Keyed by file name without extension across all mods, so same-named files in
                     // different mods collide.
                     currentFileName = Path.GetFileNameWithoutExtension(modPath);
+                    string jsonString = File.ReadAllText(modPath);
                     SLALFile file = JsonSerializer.Deserialize<SLALFile>(jsonString);
                     // On a duplicate name, the file from the later folder in the directory listing
                     // replaces the earlier one.
@@ -46,8 +46,7 @@ namespace SL_Anim_Toggle_Tool.Services
                 catch (Exception e)
                 {
 
-                    // currentFileName is set after the read, so a read failure reports the
-                    // previous file's name, or an empty one for the first file.
+                    // currentFileName is set before the read, so a read failure names this file.
                     MessageBox.Show("Issues with File " + currentFileName + "\n " + e.Message);
                     // Shutdown does not stop this loop; it keeps going through the remaining
                     // paths.
