@@ -13,7 +13,9 @@ namespace SL_Anim_Toggle_Tool.Tests
             + "{\"id\":\"a2\",\"name\":\"Dance\",\"tags\":\"Dance\"}]}";
         private const string SetBJson = "{\"name\":\"Set B\",\"animations\":[{\"id\":\"b1\",\"name\":\"Wave\",\"tags\":\"Wave\"}]}";
 
-        private static string SaveFilePath => Path.Combine(TestFolders.ModsFolder, "SLAL JSON Override", "SLALToggles.json");
+        private static string SaveFilePath => SaveFilePathIn(TestFolders.ModsFolder);
+
+        private static string SaveFilePathIn(string modsFolder) => Path.Combine(modsFolder, "SLAL JSON Override", "SLALToggles.json");
 
         public SLALUserDataManagerTests()
         {
@@ -59,7 +61,7 @@ namespace SL_Anim_Toggle_Tool.Tests
 
             SLALUserDataManager.SaveSlalToggledUserData();
 
-            Assert.True(File.Exists(Path.Combine(otherModsFolder, "SLAL JSON Override", "SLALToggles.json")));
+            Assert.True(File.Exists(SaveFilePathIn(otherModsFolder)));
         }
 
         [Fact]
