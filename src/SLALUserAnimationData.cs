@@ -14,9 +14,9 @@ public class SLALUserAnimationData
     public SLALUserAnimationData(SL_Anim_Toggle_Tool.Model.SLAL.AnimationData animationData)
     {
         Toggled = true;
-        // Only an exact, case-sensitive substring "Aggressive" in the raw tag string sets this, so
-        // "aggressive" or a longer tag containing that word are treated differently.
-        MarkedSLAggresive = animationData.Tags.Contains("Aggressive");
+        // Only a tag entry equal to one of the aggressive tags sets this, so a longer tag that
+        // merely contains the word does not.
+        MarkedSLAggresive = animationData.Tags.Split(',').Any(tag => tag == SL_Anim_Toggle_Tool.Services.UserConfigManager.SL_AGGRESIVE_TAG || tag == SL_Anim_Toggle_Tool.Services.UserConfigManager.SL_AGGRESIVEDEFAULT_TAG);
         AnimationId = animationData.Id;
         AnimationName = animationData.Name;
         // Tags start as the source string unchanged; user edits later replace it wholesale.

@@ -10,7 +10,8 @@ namespace SL_Anim_Toggle_Tool.Tests
     {
         private const string SetAJson = "{\"name\":\"Set A\",\"animations\":["
             + "{\"id\":\"a1\",\"name\":\"Hug\",\"tags\":\"Hug,Aggressive\"},"
-            + "{\"id\":\"a2\",\"name\":\"Dance\",\"tags\":\"Dance\"}]}";
+            + "{\"id\":\"a2\",\"name\":\"Dance\",\"tags\":\"Dance\"},"
+            + "{\"id\":\"a3\",\"name\":\"Kiss\",\"tags\":\"Kiss,NotAggressive\"}]}";
         private const string SetBJson = "{\"name\":\"Set B\",\"animations\":[{\"id\":\"b1\",\"name\":\"Wave\",\"tags\":\"Wave\"}]}";
 
         private static string SaveFilePath => SaveFilePathIn(TestFolders.ModsFolder);
@@ -42,6 +43,7 @@ namespace SL_Anim_Toggle_Tool.Tests
             Assert.True(Animation("SetA", "a1").Toggled);
             Assert.True(Animation("SetA", "a1").MarkedSLAggresive);
             Assert.False(Animation("SetA", "a2").MarkedSLAggresive);
+            Assert.False(Animation("SetA", "a3").MarkedSLAggresive);
 
             Animation("SetA", "a2").Toggled = false;
             SLALUserDataManager.SaveSlalToggledUserData();
@@ -50,6 +52,7 @@ namespace SL_Anim_Toggle_Tool.Tests
             Assert.True(File.Exists(SaveFilePath));
             Assert.False(Animation("SetA", "a2").Toggled);
             Assert.True(Animation("SetA", "a1").Toggled);
+            Assert.False(Animation("SetA", "a3").MarkedSLAggresive);
         }
 
         [Fact]

@@ -95,7 +95,7 @@ namespace SL_Anim_Toggle_Tool.Services
                     // not touched by the "Aggressive" pass and no empty entry is left behind.
                     rawAnimationData.Tags = string.Join(",", rawAnimationData.Tags.Split(',').Where(tag => tag != aggroTag));
                 }
-                else if (!rawAnimationData.Tags.Contains("," + aggroTag) && userAnimationData.MarkedSLAggresive)
+                else if (!rawAnimationData.Tags.Split(',').Contains(aggroTag) && userAnimationData.MarkedSLAggresive)
                 {
                     rawAnimationData.Tags = rawAnimationData.Tags + "," + aggroTag;
                 }

@@ -48,9 +48,9 @@ namespace SL_Anim_Toggle_Tool.Services
 
                     // currentFileName is set before the read, so a read failure names this file.
                     MessageBox.Show("Issues with File " + currentFileName + "\n " + e.Message);
-                    // Shutdown does not stop this loop; it keeps going through the remaining
-                    // paths.
+                    // Shutdown does not stop this loop, so the remaining paths are left here.
                     Application.Current.Shutdown();
+                    return;
                 }
 
 

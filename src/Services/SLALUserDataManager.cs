@@ -111,9 +111,9 @@ namespace SL_Anim_Toggle_Tool.Services
             {
                 foreach (var animEntries in setFilePair.Value.AnimationData)
                 {
-                    // Contains is a substring test, so any tag that contains "Aggressive" sets the
-                    // flag. The flag is only ever set here, never cleared.
-                    if (animEntries.Value.Tags.Contains(UserConfigManager.SL_AGGRESIVE_TAG) || animEntries.Value.Tags.Contains(UserConfigManager.SL_AGGRESIVEDEFAULT_TAG))
+                    // Only a tag entry equal to one of the aggressive tags sets the flag. The flag is
+                    // only ever set here, never cleared.
+                    if (animEntries.Value.Tags.Split(',').Any(tag => tag == UserConfigManager.SL_AGGRESIVE_TAG || tag == UserConfigManager.SL_AGGRESIVEDEFAULT_TAG))
                     {
                         animEntries.Value.MarkedSLAggresive = true;
                     }
