@@ -20,9 +20,9 @@ namespace SL_Anim_Toggle_Tool
         public MainWindow()
         {
             InitializeComponent();
-            base.ResizeMode = ResizeMode.CanResizeWithGrip;
-            base.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-            base.Width = 1000;
+            ResizeMode = ResizeMode.CanResizeWithGrip;
+            WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            Width = 1000;
             CrashLogger.Initialize(this);
             // CrashLogger is hooked before the first paint so failures while reading mod files are
             // logged.
