@@ -25,14 +25,14 @@ namespace SL_Anim_Toggle_Tool.Services
 
             var slalModJsonPaths = FindSLALJsonFiles();
 
-            foreach (var modPath in slalModJsonPaths)
+            foreach (var jsonFilePath in slalModJsonPaths)
             {
                 try
                 {
                     // Keyed by file name without extension across all mods, so same-named files in
                     // different mods collide.
-                    currentFileName = Path.GetFileNameWithoutExtension(modPath);
-                    string jsonString = File.ReadAllText(modPath);
+                    currentFileName = Path.GetFileNameWithoutExtension(jsonFilePath);
+                    string jsonString = File.ReadAllText(jsonFilePath);
                     SLALFile file = JsonSerializer.Deserialize<SLALFile>(jsonString);
                     // On a duplicate name, the file from the later folder in the directory listing
                     // replaces the earlier one.

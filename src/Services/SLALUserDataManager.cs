@@ -33,9 +33,9 @@ namespace SL_Anim_Toggle_Tool.Services
             // Any failure, whether a missing file or bad JSON, falls back to defaults.
             try
             {
-                string jsonPath = File.ReadAllText(SLALToggleSaveDataPath);
+                string jsonString = File.ReadAllText(SLALToggleSaveDataPath);
 
-                userData = JsonSerializer.Deserialize<SLALUserData>(jsonPath);
+                userData = JsonSerializer.Deserialize<SLALUserData>(jsonString);
             }
             catch (Exception _)
             {
