@@ -14,7 +14,6 @@ namespace SL_Anim_Toggle_Tool.Services
         {
             //Delete all the other .json
             string jsonFolderPath = Path.Combine(UserConfigManager.FullModPath, "SLAnims", "json");
-            var filesToDelete = new List<string>();
             // Checked before any folder is created or deleted, because FullModPath is built from
             // this directory and would otherwise point somewhere relative to the working folder.
             if (string.IsNullOrWhiteSpace(UserConfigManager.ConfigDataInstance.MO2ModDirectory))
@@ -28,8 +27,7 @@ namespace SL_Anim_Toggle_Tool.Services
             }
 
             // Only *.json files are removed; other files in the folder are kept.
-            filesToDelete.AddRange(Directory.GetFiles(jsonFolderPath, "*.json"));
-            foreach (var file in filesToDelete)
+            foreach (var file in Directory.GetFiles(jsonFolderPath, "*.json"))
             {
                 File.Delete(file);
             }
