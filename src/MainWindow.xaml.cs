@@ -50,7 +50,7 @@ namespace SL_Anim_Toggle_Tool
 
             TextBlock staticText = new TextBlock()
             {
-                Text = $"MO2 Base Directory:",
+                Text = "MO2 Base Directory:",
                 Padding = new Thickness(5, 0, 5, 10),
                 VerticalAlignment = VerticalAlignment.Center,
                 FontWeight = FontWeights.Bold,
@@ -134,7 +134,7 @@ namespace SL_Anim_Toggle_Tool
                     {
                         // A blank search means every animation is enabled, the same filter as the
                         // list repaint in PaintAnimationList.
-                        if ((string.IsNullOrWhiteSpace(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase)))
+                        if (string.IsNullOrWhiteSpace(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase))
                             act.Value.Toggled = true;
                     }
                 }
@@ -159,7 +159,7 @@ namespace SL_Anim_Toggle_Tool
                     {
                         // Same filter as Enable All; keep both in step with the display filter in
                         // PaintAnimationList.
-                        if ((string.IsNullOrWhiteSpace(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase)))
+                        if (string.IsNullOrWhiteSpace(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase))
                             act.Value.Toggled = false;
                     }
                 }
@@ -205,7 +205,7 @@ namespace SL_Anim_Toggle_Tool
             // static
             TextBlock staticText = new TextBlock()
             {
-                Text = $"Search:",
+                Text = "Search:",
                 FontWeight = FontWeights.Bold
             };
             SectionsPanel.Children.Add(staticText);
