@@ -37,7 +37,7 @@ namespace SL_Anim_Toggle_Tool.Services
 
                 userData = JsonSerializer.Deserialize<SLALUserData>(jsonString);
             }
-            catch (Exception _)
+            catch (Exception)
             {
                 renderWithSaveData = false;
                 //user data doesn't exist.

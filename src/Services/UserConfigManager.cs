@@ -60,7 +60,7 @@ namespace SL_Anim_Toggle_Tool.Services
                     ConfigDataInstance = new ConfigData();
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 ConfigDataInstance = new ConfigData();
 
