@@ -130,12 +130,12 @@ namespace SL_Anim_Toggle_Tool
             {
                 foreach (var sectionKv in SLALUserDataManager.SLALUserDataInstance.UserAnimationSetData)
                 {
-                    foreach (var act in sectionKv.Value.AnimationData)
+                    foreach (var animationData in sectionKv.Value.AnimationData)
                     {
                         // A blank search means every animation is enabled, the same filter as the
                         // list repaint in PaintAnimationList.
-                        if (string.IsNullOrWhiteSpace(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase))
-                            act.Value.Toggled = true;
+                        if (string.IsNullOrWhiteSpace(currentSearchString) || animationData.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase))
+                            animationData.Value.Toggled = true;
                     }
                 }
                 // Save once after the whole batch rather than per animation, then repaint so
@@ -155,12 +155,12 @@ namespace SL_Anim_Toggle_Tool
             {
                 foreach (var sectionKv in SLALUserDataManager.SLALUserDataInstance.UserAnimationSetData)
                 {
-                    foreach (var act in sectionKv.Value.AnimationData)
+                    foreach (var animationData in sectionKv.Value.AnimationData)
                     {
                         // Same filter as Enable All; keep both in step with the display filter in
                         // PaintAnimationList.
-                        if (string.IsNullOrWhiteSpace(currentSearchString) || act.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase))
-                            act.Value.Toggled = false;
+                        if (string.IsNullOrWhiteSpace(currentSearchString) || animationData.Value.AnimationName.Contains(currentSearchString, StringComparison.OrdinalIgnoreCase))
+                            animationData.Value.Toggled = false;
                     }
                 }
                 SLALUserDataManager.SaveSlalToggledUserData();
