@@ -216,9 +216,9 @@ namespace SL_Anim_Toggle_Tool
         /// <summary>
         /// Displays a dropdown menu that allows the user to select the tag editing mode.
         /// </summary>
-        private void displayCategoryDropdown()
+        private void displayTagEditingModeDropdown()
         {
-            ComboBox categorySelector = new ComboBox
+            ComboBox tagEditingModeSelector = new ComboBox
             {
                 Margin = new Thickness(0, 5, 0, 15),
                 Padding = new Thickness(5),
@@ -226,11 +226,11 @@ namespace SL_Anim_Toggle_Tool
                 ToolTip = "Aggressive: Only tick whether an animation is aggressive or not (mainly useful for nonconsent animations/ defeat mods)\nFull: Edit the exact tags. Make sure each tag is separated by a comma"
             };
             // Shows the current mode, so the box agrees with the list after a repaint.
-            categorySelector.SelectedItem = _tagEditingModeE;
+            tagEditingModeSelector.SelectedItem = _tagEditingModeE;
             // Attached after the selection is set, so building the box does not repaint the list.
-            categorySelector.SelectionChanged += (sender, e) =>
+            tagEditingModeSelector.SelectionChanged += (sender, e) =>
             {
-                _tagEditingModeE = (TagEditingModeE)categorySelector.SelectedItem;
+                _tagEditingModeE = (TagEditingModeE)tagEditingModeSelector.SelectedItem;
                 PaintAnimationList();
             };
             SectionsPanel.Children.Add(new TextBlock()
@@ -238,7 +238,7 @@ namespace SL_Anim_Toggle_Tool
                 Text = "Tag Editing Mode:",
                 FontWeight = FontWeights.Bold
             });
-            SectionsPanel.Children.Add(categorySelector);
+            SectionsPanel.Children.Add(tagEditingModeSelector);
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace SL_Anim_Toggle_Tool
             displayRefreshMods();
 
             displaySearchString();
-            displayCategoryDropdown();
+            displayTagEditingModeDropdown();
         }
 
         /// <summary>
