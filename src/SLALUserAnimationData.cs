@@ -14,13 +14,20 @@ public class SLALUserAnimationData
     public SLALUserAnimationData(SL_Anim_Toggle_Tool.Model.SLAL.AnimationData animationData)
     {
         Toggled = true;
-        // Only a tag entry equal to one of the aggressive tags sets this, so a longer tag that
-        // merely contains the word does not.
-        MarkedSLAggresive = animationData.Tags.Split(',').Any(tag => tag == SL_Anim_Toggle_Tool.Services.UserConfigManager.SL_AGGRESIVE_TAG || tag == SL_Anim_Toggle_Tool.Services.UserConfigManager.SL_AGGRESIVEDEFAULT_TAG);
+        MarkedSLAggresive = HasAggressiveTag(animationData.Tags);
         AnimationId = animationData.Id;
         AnimationName = animationData.Name;
         // Tags start as the source string unchanged; user edits later replace it wholesale.
         Tags = animationData.Tags;
+    }
+
+    /// <summary>
+    /// Only a tag entry equal to one of the aggressive tags counts, so a longer tag that merely
+    /// contains the word does not.
+    /// </summary>
+    public static bool HasAggressiveTag(string tags)
+    {
+        return tags.Split(',').Any(tag => tag == SL_Anim_Toggle_Tool.Services.UserConfigManager.SL_AGGRESIVE_TAG || tag == SL_Anim_Toggle_Tool.Services.UserConfigManager.SL_AGGRESIVEDEFAULT_TAG);
     }
 
     public bool Toggled { get; set; }

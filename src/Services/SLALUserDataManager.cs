@@ -111,9 +111,8 @@ namespace SL_Anim_Toggle_Tool.Services
             {
                 foreach (var animEntries in setFilePair.Value.AnimationData)
                 {
-                    // Only a tag entry equal to one of the aggressive tags sets the flag. The flag is
-                    // only ever set here, never cleared.
-                    if (animEntries.Value.Tags.Split(',').Any(tag => tag == UserConfigManager.SL_AGGRESIVE_TAG || tag == UserConfigManager.SL_AGGRESIVEDEFAULT_TAG))
+                    // The flag is only ever set here, never cleared.
+                    if (SLALUserAnimationData.HasAggressiveTag(animEntries.Value.Tags))
                     {
                         animEntries.Value.MarkedSLAggresive = true;
                     }
